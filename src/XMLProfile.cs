@@ -30,7 +30,8 @@ namespace Daldara.BizPeri.Common.Utility
 			if(File.Exists(FileName))
 			{
 				StreamReader sr=new StreamReader(FileName);
-				XmlTextReader xmltr=new XmlTextReader(sr);
+				// Read as a fragment, since WriteFile puts each section at the top level.
+				XmlTextReader xmltr=new XmlTextReader(sr.BaseStream,XmlNodeType.Element,null);
 				xmltr.XmlResolver=null;
 				//清除节点间的空格
 				xmltr.WhitespaceHandling=WhitespaceHandling.None;
@@ -100,7 +101,8 @@ namespace Daldara.BizPeri.Common.Utility
 			foreach(string SectionName in htSection.Keys)
 			{
 				S=SectionName;
-				// Several sections are written at depth zero, giving more than one root element.
+				// Several sections are written at depth zero, giving more than one root element;
+				// ReadFile reads them back as a fragment.
 				xmltw.WriteStartElement(SectionName);//添加一级节点元素
 				foreach(string KeyName in ((Hashtable)htSection[S]).Keys)
 				{				
