@@ -1676,9 +1676,9 @@ namespace Daldara.BizPeri.Common.Utility
                 if (navigator2.Name == "ChildFormsCheck")
                 {
                     ChildFormCheck check = new ChildFormCheck();
-                    // This moves navigator2 itself onto the attributes. MoveToNext after the loop
-                    // is then called from an attribute position, where it returns false, so
-                    // scanning stops after the first ChildFormsCheck.
+                    // This moves navigator2 itself onto the attributes, so it is moved back to the
+                    // element afterwards and the scan goes on to the next ChildFormsCheck.
+                    XPathNavigator element = navigator2.Clone();
                     for (booleanValue = navigator2.MoveToFirstAttribute(); booleanValue; booleanValue = navigator2.MoveToNextAttribute())
                     {
                         switch (navigator2.Name)
@@ -1732,6 +1732,7 @@ namespace Daldara.BizPeri.Common.Utility
                                 break;
                         }
                     }
+                    navigator2.MoveTo(element);
                     // Checks are keyed by their ChildForm attribute.
                     frmProperty.AddChildFormCheck(check.ChildForm, check);
                 }
