@@ -92,13 +92,21 @@ int Get_NodeTime(void *handle, char *datetime)
     return 1;
 }
 
-int Get_Next_Record(void *handle, int *node, char *record)
+int GetNextRecord(void *handle)
 {
     Clock *clock = handle;
 
     if (clock == NULL || clock->current + 1 >= clock->count)
         return 0;
-    strcpy(record, clock->records[++clock->current]);
+    clock->current++;
+    return 1;
+}
+
+int Get_Next_Record(void *handle, int *node, char *record)
+{
+    if (!GetNextRecord(handle))
+        return 0;
+    strcpy(record, ((Clock *)handle)->records[((Clock *)handle)->current]);
     return 1;
 }
 
@@ -113,16 +121,6 @@ int Get_Curr_Record(void *handle, int *node, char *record)
 int GetRecord(void *handle)
 {
     return handle == NULL ? 0 : ((Clock *)handle)->count;
-}
-
-int GetNextRecord(void *handle)
-{
-    Clock *clock = handle;
-
-    if (clock == NULL || clock->current + 1 >= clock->count)
-        return 0;
-    clock->current++;
-    return 1;
 }
 
 int Empty_Record(void *handle, int node)
