@@ -47,7 +47,16 @@ namespace Daldara.BizPeri.Common.Utility
 					return " Integer " ;
 
 				case "System.Int64" :
-					return " BigInt " ;
+					return " Double " ;
+
+				case "System.Int16" :
+					return " SmallInt " ;
+
+				case "System.Boolean" :
+					return " Bit " ;
+
+				case "System.Single" :
+					return " Real " ;
 
 				case "System.Double" :
 					return " Double " ;
@@ -75,15 +84,15 @@ namespace Daldara.BizPeri.Common.Utility
 			}
 
 			// The table name becomes the sheet name and the names become column headers, both
-			// unquoted.
-			string strsql = " CREATE TABLE " + table.TableName + " ( " ;
+			// quoted in [ ].
+			string strsql = " CREATE TABLE [" + table.TableName + "] ( " ;
 
 			for (int i=0;i<table.Columns.Count-1;i++)
 			{
-				strsql = strsql + Ch_Name[i] + GetColumnType(table.Columns[i].DataType.ToString())  + "," ;
+				strsql = strsql + "[" + Ch_Name[i] + "]" + GetColumnType(table.Columns[i].DataType.ToString())  + "," ;
 			}
 
-			strsql = strsql + Ch_Name[Ch_Name.Length-1] + GetColumnType(table.Columns[table.Columns.Count-1].DataType.ToString())  + ")" ;
+			strsql = strsql + "[" + Ch_Name[Ch_Name.Length-1] + "]" + GetColumnType(table.Columns[table.Columns.Count-1].DataType.ToString())  + ")" ;
 
 			return strsql;
 		}
@@ -95,35 +104,31 @@ namespace Daldara.BizPeri.Common.Utility
 				throw new Exception("The table number of columns is not equal to the number of Array your provided ");
 			}
 
-			string strsql = " CREATE TABLE " + strTableName + " ( " ;
+			string strsql = " CREATE TABLE [" + strTableName + "] ( " ;
 
 			for (int i=0;i<Ch_Name.Length-1;i++)
 			{
-				strsql = strsql + Ch_Name[i] + " VARCHAR " + "," ;
+				strsql = strsql + "[" + Ch_Name[i] + "]" + " VARCHAR " + "," ;
 			}
 
-			strsql = strsql + Ch_Name[Ch_Name.Length-1] + " VARCHAR " + ")" ;
+			strsql = strsql + "[" + Ch_Name[Ch_Name.Length-1] + "]" + " VARCHAR " + ")" ;
 
 			return strsql;
 		}
 		private string GenerateInsertSQL(System.Data.DataTable table,int nIndex)
 		{
-			// One placeholder per column, filled in order by AddInsertParameters.
-			string strsql = "Insert into " + table.TableName + " values (" ;
+			// One placeholder per column, filled in order by AddInsertParameters. Once a sheet is
+			// full, rows go to the overflow sheet that Execute created last.
+			string strTableName = table.TableName;
+			if (nFullSheetNo > 0)
+			{
+				strTableName = table.TableName + "(" + nFullSheetNo.ToString() + ")";
+			}
+			string strsql = "Insert into [" + strTableName + "] values (" ;
 
 			for (int i=0;i<table.Columns.Count-1;i++)
 			{
 				strsql = strsql + "?" + "," ;
-
-				//处理超过excle行数的挡住
-				if (i==65535)
-				{
-					nFullSheetNo++;
-					nLastPos = nFullSheetNo * 65535;
-					GenerateCreatTableSQL(table,table.TableName + "(" + nFullSheetNo.ToString() + ")");
-					GenerateInsertSQL(table,nLastPos + 1);
-
-				}
 			}
 
 			strsql = strsql + "?" + ")" ;
@@ -137,8 +142,8 @@ namespace Daldara.BizPeri.Common.Utility
 			cmd.Parameters.Clear();
 			for (int i=0;i<table.Columns.Count;i++)
 			{
-				// Every value is sent as text, whatever the column type.
-				cmd.Parameters.AddWithValue("@p" + i.ToString(), row[i].ToString());
+				// Every value but a null is sent as text, whatever the column type.
+				cmd.Parameters.AddWithValue("@p" + i.ToString(), row.IsNull(i) ? (object)DBNull.Value : row[i].ToString());
 			}
 		}
 
@@ -152,29 +157,46 @@ namespace Daldara.BizPeri.Common.Utility
 			ac.ConnectionString =Constring;
 			ac.Open();
 
-			DateTime t1 = System.DateTime.Now ;
-			for (int i=0;i<dataSet.Tables.Count;i++)
+			try
 			{
-
-				System.Data.DataTable ttable = dataSet.Tables[i] ;
-				OleDbCommand cmd = new OleDbCommand() ;
-			
-				cmd.Connection = ac;
-				cmd.CommandText = GenerateCreatTableSQL(ttable) ;
-
-				// Creating the sheet fails if a sheet of that name already exists in the file.
-				cmd.ExecuteNonQuery();
-				for(int j=0;j<ttable.Rows.Count;j++)
+				DateTime t1 = System.DateTime.Now ;
+				for (int i=0;i<dataSet.Tables.Count;i++)
 				{
-					cmd.CommandText = GenerateInsertSQL(ttable,j);
-					AddInsertParameters(cmd,ttable,j);
+
+					System.Data.DataTable ttable = dataSet.Tables[i] ;
+					OleDbCommand cmd = new OleDbCommand() ;
+			
+					cmd.Connection = ac;
+					cmd.CommandText = GenerateCreatTableSQL(ttable) ;
+
+					// Creating the sheet fails if a sheet of that name already exists in the file.
 					cmd.ExecuteNonQuery();
+					nFullSheetNo = 0;
+					nLastPos = 0;
+					for(int j=0;j<ttable.Rows.Count;j++)
+					{
+						//处理超过excle行数的挡住: a sheet holds the header and 65535 rows, and
+						// each further 65535 go to a new sheet, the table's name with its number.
+						if (j - nLastPos == 65535)
+						{
+							nFullSheetNo++;
+							nLastPos = nFullSheetNo * 65535;
+							cmd.CommandText = GenerateCreatTableSQL(ttable,ttable.TableName + "(" + nFullSheetNo.ToString() + ")");
+							cmd.Parameters.Clear();
+							cmd.ExecuteNonQuery();
+						}
+						cmd.CommandText = GenerateInsertSQL(ttable,j);
+						AddInsertParameters(cmd,ttable,j);
+						cmd.ExecuteNonQuery();
+					}
 				}
+				TimeSpan t2 =System.DateTime.Now - t1;
+				Trace.WriteLine("用时:" + t2.ToString());
 			}
-			TimeSpan t2 =System.DateTime.Now - t1;
-			Trace.WriteLine("用时:" + t2.ToString());
-			// The connection is closed only when no step throws.
-			ac.Close();
+			finally
+			{
+				ac.Close();
+			}
 
 		}
 		

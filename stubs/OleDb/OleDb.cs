@@ -2,7 +2,8 @@
 // and is not implemented by Mono. It is compiled into the library only off Windows, where it takes
 // the place of System.Data's OleDb types, and holds only what ExcelExport calls: CREATE TABLE adds
 // a sheet with the column names as its first row, INSERT adds the next row, and the workbook is
-// read and written as an Excel 97-2003 file by NPOI.
+// read and written as an Excel 97-2003 file by NPOI. As with Jet, a name with other than letters,
+// digits and _ must stand in [ ], a column type must be one of Jet's, and a sheet holds 65536 rows.
 using System.Collections;
 using System.Data.Common;
 using System.IO;
@@ -47,8 +48,15 @@ namespace System.Data.OleDb
 
     public class OleDbCommand
     {
-        private static readonly Regex CreateTable = new Regex(@"^\s*CREATE\s+TABLE\s+(\S+)\s*\((.*)\)\s*$", RegexOptions.IgnoreCase);
-        private static readonly Regex InsertInto = new Regex(@"^\s*INSERT\s+INTO\s+(\S+)\s+VALUES\s*\(", RegexOptions.IgnoreCase);
+        private const string Name = @"(\[[^\]]+\]|\w+)";
+        private static readonly Regex CreateTable = new Regex(@"^\s*CREATE\s+TABLE\s+" + Name + @"\s*\((.*)\)\s*$", RegexOptions.IgnoreCase);
+        private static readonly Regex Column = new Regex(@"^\s*" + Name + @"\s+(\w+)\s*$");
+        private static readonly Regex InsertInto = new Regex(@"^\s*INSERT\s+INTO\s+" + Name + @"\s+VALUES\s*\(", RegexOptions.IgnoreCase);
+        private static readonly ArrayList JetTypes = new ArrayList(new string[] { "TEXT", "CHAR", "VARCHAR", "CHARACTER", "STRING",
+            "ALPHANUMERIC", "MEMO", "LONGTEXT", "NOTE", "DECIMAL", "NUMERIC", "DEC", "INTEGER", "INT", "LONG", "INTEGER4", "SMALLINT",
+            "SHORT", "INTEGER2", "TINYINT", "BYTE", "INTEGER1", "BIT", "BOOLEAN", "LOGICAL", "LOGICAL1", "YESNO", "REAL", "SINGLE",
+            "FLOAT4", "IEEESINGLE", "FLOAT", "DOUBLE", "FLOAT8", "IEEEDOUBLE", "NUMBER", "DATETIME", "DATE", "TIME", "TIMESTAMP",
+            "GUID", "UNIQUEIDENTIFIER", "MONEY", "CURRENCY" });
 
         public OleDbConnection Connection { get; set; }
         public string CommandText { get; set; }
@@ -60,7 +68,7 @@ namespace System.Data.OleDb
             Match match = CreateTable.Match(CommandText);
             if (match.Success)
             {
-                string name = match.Groups[1].Value;
+                string name = Unquote(match.Groups[1].Value);
                 if (workbook.GetSheet(name) != null)
                 {
                     throw new InvalidOperationException("Table '" + name + "' already exists.");
@@ -69,19 +77,24 @@ namespace System.Data.OleDb
                 string[] columns = match.Groups[2].Value.Split(',');
                 for (int i = 0; i < columns.Length; i++)
                 {
-                    // Each column is "name type": the name is all before the type word.
-                    string column = columns[i].Trim();
-                    header.CreateCell(i).SetCellValue(column.Substring(0, column.LastIndexOf(' ')).Trim());
+                    // Each column is "name type".
+                    Match column = Column.Match(columns[i]);
+                    if (!column.Success || !JetTypes.Contains(column.Groups[2].Value.ToUpperInvariant()))
+                    {
+                        throw new InvalidOperationException("Syntax error in field definition: " + columns[i]);
+                    }
+                    header.CreateCell(i).SetCellValue(Unquote(column.Groups[1].Value));
                 }
                 return 0;
             }
             match = InsertInto.Match(CommandText);
             if (match.Success)
             {
-                ISheet sheet = workbook.GetSheet(match.Groups[1].Value);
+                string name = Unquote(match.Groups[1].Value);
+                ISheet sheet = workbook.GetSheet(name);
                 if (sheet == null)
                 {
-                    throw new InvalidOperationException("Table '" + match.Groups[1].Value + "' does not exist.");
+                    throw new InvalidOperationException("Table '" + name + "' does not exist.");
                 }
                 IRow row = sheet.CreateRow(sheet.LastRowNum + 1);
                 for (int i = 0; i < Parameters.Values.Count; i++)
@@ -91,6 +104,11 @@ namespace System.Data.OleDb
                 return 1;
             }
             throw new NotSupportedException("Not a CREATE TABLE or INSERT INTO command: " + CommandText);
+        }
+
+        private static string Unquote(string name)
+        {
+            return name.StartsWith("[") ? name.Substring(1, name.Length - 2) : name;
         }
     }
 
