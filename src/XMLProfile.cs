@@ -37,39 +37,45 @@ namespace Daldara.BizPeri.Common.Utility
 				xmltr.WhitespaceHandling=WhitespaceHandling.None;
 				string S;
 				Hashtable hTemp=null;
-				while(xmltr.Read())
+				try
 				{
-					switch(xmltr.NodeType)
+					while(xmltr.Read())
 					{
-						case XmlNodeType.Element:
-							// Sections are root-depth elements and keys are their direct children;
-							// deeper elements are ignored.
-							if(xmltr.Depth==0)//取一级节点
-							{
-								if(!htSection.ContainsKey(xmltr.Name))
+						switch(xmltr.NodeType)
+						{
+							case XmlNodeType.Element:
+								// Sections are root-depth elements and keys are their direct children;
+								// deeper elements are ignored.
+								if(xmltr.Depth==0)//取一级节点
 								{
-									hTemp=new Hashtable();
-									htSection.Add(xmltr.Name,hTemp);
+									if(!htSection.ContainsKey(xmltr.Name))
+									{
+										hTemp=new Hashtable();
+										htSection.Add(xmltr.Name,hTemp);
+									}
 								}
-							}
-							else if(xmltr.Depth==1)//取二级节点
-							{
-								// A key is taken only the first time it appears in a section, so
-								// later duplicates are dropped.
-								if(!hTemp.ContainsKey(xmltr.Name))
+								else if(xmltr.Depth==1)//取二级节点
 								{
-									S=xmltr.Name;//暂存二级节点名
-									// When a key element has no value attribute this move fails
-									// and the stored value is not that attribute.
-									xmltr.MoveToAttribute(VALUE_KEYNAME);
-									xmltr.ReadAttributeValue();
-									hTemp.Add(S,xmltr.Value);
+									// A key is taken only the first time it appears in a section, so
+									// later duplicates are dropped.
+									if(!hTemp.ContainsKey(xmltr.Name))
+									{
+										S=xmltr.Name;//暂存二级节点名
+										// When a key element has no value attribute this move fails
+										// and the stored value is not that attribute.
+										xmltr.MoveToAttribute(VALUE_KEYNAME);
+										xmltr.ReadAttributeValue();
+										hTemp.Add(S,xmltr.Value);
+									}
 								}
-							}
-							break;
+								break;
+						}
 					}
 				}
-				xmltr.Close();				
+				finally
+				{
+					xmltr.Close();
+				}
 			}
 		}
 

@@ -8,6 +8,7 @@ namespace Daldara.BizPeri.Common.Utility
 
     public class XmlUtility
     {
+        [ThreadStatic]
         private static string expLables;
 
         public XmlUtility()
@@ -70,9 +71,9 @@ namespace Daldara.BizPeri.Common.Utility
             string expFormatString = string.Format("Forms/Form[@Name='{0}']/Client/FormatString", formname);
             string expImportedInfomation = string.Format("Forms/Form[@Name='{0}']/Client/ImportedInfo", formname);
             string expChildFormCheck = string.Format("Forms/Form[@Name='{0}']/Client", formname);
-            // This is stored in a static field because GetAllLablesInfo reads it. It must be set
-            // before any of the readers below that resolve Lable references, or they look up
-            // labels for the form of the previous call.
+            // This is stored in a static field, one for each thread, because GetAllLablesInfo
+            // reads it. It must be set before any of the readers below that resolve Lable
+            // references, or they look up labels for the form of the previous call.
             expLables = string.Format("Forms/Form[@Name='{0}']/Lables", formname);
             // Only the Name attribute of the form element is kept; other attributes on Form are
             // not read.
@@ -1256,8 +1257,9 @@ namespace Daldara.BizPeri.Common.Utility
             bool flag5 = false;
             bool flag6 = false;
             bool flag7 = false;
-            // columnName, eventName and name are not reset per table or event. Each is overwritten
-            // before use only when the matching element or attribute is present.
+            // columnName and eventName are not reset per table or event. Each is overwritten
+            // before use only when the matching element or attribute is present. name is reset
+            // per table, so a table without one is skipped.
             string columnName = "";
             string eventName = "";
             string name = "";
@@ -1267,6 +1269,7 @@ namespace Daldara.BizPeri.Common.Utility
             for (notend = navigator2.MoveToFirstChild(); notend; notend = navigator2.MoveToNext())
             {
                 property3 = new TableEventsProperty();
+                name = "";
                 if (navigator2.HasAttributes)
                 {
                     navigator3 = navigator2.Clone();
@@ -1755,7 +1758,7 @@ namespace Daldara.BizPeri.Common.Utility
             bool flag2 = false;
             XPathNavigator navigator3 = doc.CreateNavigator();
             // This depends on the static expLables set by GetFormExtProperty, so it resolves
-            // labels for the form most recently requested.
+            // labels for the form most recently requested on this thread.
             XPathNodeIterator iterator = navigator3.Select(expLables);
             if (iterator.MoveNext())
             {

@@ -11,6 +11,7 @@ public class XmlUtilityTests : IDisposable
     private const string FormXml = @"<Forms>
   <Form Name='Other'>
     <Lables><L1>Wrong form</L1></Lables>
+    <Client><Events><Save><Lable name='L1'/></Save></Events></Client>
   </Form>
   <Form Name='Order'>
     <Lables><L1>Order saved</L1><L2>Pick one</L2></Lables>
@@ -122,6 +123,33 @@ public class XmlUtilityTests : IDisposable
         ChildFormCheck product = (ChildFormCheck)form.ChildFormChecks["Product"];
         Assert.Equal("2", product.Value);
         Assert.Equal("Pick a product", product.Warning);
+    }
+
+    [Fact]
+    public void FormsReadAtTheSameTimeKeepTheirOwnLabels()
+    {
+        int[] wrong = new int[2];
+        System.Threading.Thread other = new System.Threading.Thread(() =>
+        {
+            for (int i = 0; i < 300; i++)
+            {
+                if ((string)XmlUtility.GetFormExtProperty(path, "Other").Events["Save"] != "Wrong form")
+                {
+                    wrong[0]++;
+                }
+            }
+        });
+        other.Start();
+        for (int i = 0; i < 300; i++)
+        {
+            if ((string)XmlUtility.GetFormExtProperty(path, "Order").Events["Save"] != "Done: Order saved")
+            {
+                wrong[1]++;
+            }
+        }
+        other.Join();
+
+        Assert.Equal(new[] { 0, 0 }, wrong);
     }
 
     [Fact]
