@@ -101,19 +101,17 @@ namespace Daldara.BizPeri.Common.Utility
 			XmlTextWriter xmltw=new XmlTextWriter(sw);
 			xmltw.Formatting=Formatting.Indented;//内容层次格式排列.
 			xmltw.Indentation=4;//设置内容层次缩进量.
-			string S;
 			// Hashtable order is not insertion order, so sections and keys are written in no fixed
 			// order.
 			foreach(string SectionName in htSection.Keys)
 			{
-				S=SectionName;
 				// Several sections are written at depth zero, giving more than one root element;
 				// ReadFile reads them back as a fragment.
 				xmltw.WriteStartElement(SectionName);//添加一级节点元素
-				foreach(string KeyName in ((Hashtable)htSection[S]).Keys)
+				foreach(string KeyName in ((Hashtable)htSection[SectionName]).Keys)
 				{				
 					xmltw.WriteStartElement(KeyName);//添加二级节点元素
-					xmltw.WriteAttributeString(VALUE_KEYNAME,(string)((Hashtable)htSection[S])[KeyName]);
+					xmltw.WriteAttributeString(VALUE_KEYNAME,(string)((Hashtable)htSection[SectionName])[KeyName]);
 					xmltw.WriteEndElement();
 				}
 				xmltw.WriteEndElement();
