@@ -20,14 +20,14 @@ namespace Daldara.BizPeri.Common.Utility
             string strTemp = strInput.Substring(1);
             strTemp += strInput[0];
 
-            string str1, str2;
-            int i1;
+            string strCode, strField;
+            int nCode;
             foreach (char c in strTemp)
             {
-                i1 = c;
-                str1 = string.Format("{0}", i1);
-                str2 = string.Format("{0}", str1.Length) + str1;
-                strOut += str2;
+                nCode = c;
+                strCode = string.Format("{0}", nCode);
+                strField = string.Format("{0}", strCode.Length) + strCode;
+                strOut += strField;
             }
 
 
@@ -35,8 +35,8 @@ namespace Daldara.BizPeri.Common.Utility
             strOut = "";
             foreach (char c in strTemp)
             {
-                i1 = c - (char)15;
-                strOut += (char)i1;
+                nCode = c - 15;
+                strOut += (char)nCode;
             }
             if (ReplaceSingleQuotes)
             {
@@ -115,30 +115,29 @@ namespace Daldara.BizPeri.Common.Utility
             }
             string strOut;
             string strTemp = "";
-            string str1;
-            int i1;
-            int i2, i3;
+            string strJoined;
+            int nCode;
+            int nPos, nDigits;
             foreach (char c in strInput)
             {
                 strTemp += (char)(c + 15);
             }
 
             //解码
-            str1 = "";
-            for (i2 = 0; i2 < strTemp.Length; i2++)
+            strJoined = "";
+            for (nPos = 0; nPos < strTemp.Length; nPos++)
             {
-                i1 = strTemp[i2];
-                i3 = int.Parse(((char)i1).ToString());
+                nDigits = int.Parse(strTemp[nPos].ToString());
                 //取出下一个字符的值
-                string strtmp = strTemp.Substring(i2 + 1, i3);
-                i2 += i3;
-                i1 = int.Parse(strtmp);
-                str1 += (char)i1;
+                string strtmp = strTemp.Substring(nPos + 1, nDigits);
+                nPos += nDigits;
+                nCode = int.Parse(strtmp);
+                strJoined += (char)nCode;
             }
 
             //将连接的最后一个字符移到第一位
-            strTemp = str1.Substring(0, str1.Length - 1);
-            strOut = str1[str1.Length - 1].ToString();
+            strTemp = strJoined.Substring(0, strJoined.Length - 1);
+            strOut = strJoined[strJoined.Length - 1].ToString();
             strOut += strTemp;
 
             return strOut;
