@@ -21,23 +21,23 @@ namespace Daldara.BizPeri.Common.Utility
             // Whitespace-only text between elements is dropped, so the text pieces gathered below
             // carry no indentation or line breaks from the file layout.
             document.PreserveWhitespace = false;
-            string str = "";
+            string filePath = "";
             try
             {
                 // The file is expected in a "Form XML" folder under the virtual server root. For
                 // example, "Order.xml" maps to something like <root>\<VirtualServerName>\Form
                 // XML\Order.xml.
-                str = HttpContext.Current.Server.MapPath("/" + ServerName.VirtualServerName) + @"\Form XML\" + formXmlfile;
+                filePath = HttpContext.Current.Server.MapPath("/" + ServerName.VirtualServerName) + @"\Form XML\" + formXmlfile;
             }
             catch
             {
-                str = formXmlfile;
+                filePath = formXmlfile;
             }
             try
             {
                 // If loading fails, the document stays empty. Every Select below then finds
                 // nothing, and the method returns a FormProperty with only its default values.
-                document.Load(str);
+                document.Load(filePath);
             }
             catch (Exception exception)
             {
@@ -45,16 +45,16 @@ namespace Daldara.BizPeri.Common.Utility
             }
             XPathNavigator navigator = document.CreateNavigator();
             XPathNodeIterator iterator = null;
-            XPathNodeIterator iterator2 = null;
-            XPathNodeIterator iterator3 = null;
-            XPathNodeIterator iterator4 = null;
-            XPathNodeIterator iterator5 = null;
-            XPathNodeIterator iterator6 = null;
-            XPathNodeIterator iterator7 = null;
-            XPathNodeIterator iterator8 = null;
-            XPathNodeIterator iterator9 = null;
-            XPathNodeIterator iterator10 = null;
-            XPathNodeIterator iterator11 = null;
+            XPathNodeIterator modeIterator = null;
+            XPathNodeIterator eventsIterator = null;
+            XPathNodeIterator serTablesIterator = null;
+            XPathNodeIterator lockInfoIterator = null;
+            XPathNodeIterator tablesIterator = null;
+            XPathNodeIterator formatStringIterator = null;
+            XPathNodeIterator childFormIterator = null;
+            XPathNodeIterator logInfoIterator = null;
+            XPathNodeIterator importedInfoIterator = null;
+            XPathNodeIterator childFormCheckIterator = null;
             XPathNavigator navigator2 = null;
             FormProperty frmProperty = new FormProperty();
             // Each expression matches the form by its Name attribute. Where [1] is used, only the
@@ -91,19 +91,19 @@ namespace Daldara.BizPeri.Common.Utility
             }
             // Lock and log settings are read only when their element has attributes, since they
             // are held entirely in attributes.
-            iterator5 = navigator.Select(expLockInfo);
-            if (iterator5.MoveNext())
+            lockInfoIterator = navigator.Select(expLockInfo);
+            if (lockInfoIterator.MoveNext())
             {
-                navigator2 = iterator5.Current;
+                navigator2 = lockInfoIterator.Current;
                 if (navigator2.HasAttributes)
                 {
                     GetLockInfomation(navigator2, ref frmProperty, document);
                 }
             }
-            iterator9 = navigator.Select(expLogInfo);
-            if (iterator9.MoveNext())
+            logInfoIterator = navigator.Select(expLogInfo);
+            if (logInfoIterator.MoveNext())
             {
-                navigator2 = iterator9.Current;
+                navigator2 = logInfoIterator.Current;
                 if (navigator2.HasAttributes)
                 {
                     GetLogInfomation(navigator2, ref frmProperty, document);
@@ -112,19 +112,19 @@ namespace Daldara.BizPeri.Common.Utility
             // Events, modes, controls, tables and child forms are each read only when their
             // element has children. An empty element leaves the matching collection on
             // FormProperty untouched.
-            iterator3 = navigator.Select(expEvents);
-            if (iterator3.MoveNext())
+            eventsIterator = navigator.Select(expEvents);
+            if (eventsIterator.MoveNext())
             {
-                navigator2 = iterator3.Current;
+                navigator2 = eventsIterator.Current;
                 if (navigator2.HasChildren)
                 {
                     GetAllEvents(navigator2, ref frmProperty, document);
                 }
             }
-            iterator2 = navigator.Select(expMode);
-            if (iterator2.MoveNext())
+            modeIterator = navigator.Select(expMode);
+            if (modeIterator.MoveNext())
             {
-                navigator2 = iterator2.Current;
+                navigator2 = modeIterator.Current;
                 if (navigator2.HasChildren)
                 {
                     GetAllMode(navigator2, ref frmProperty, document);
@@ -141,28 +141,28 @@ namespace Daldara.BizPeri.Common.Utility
             }
             // This reads the Server tables section for the form side. Only the name and Type of
             // each table are kept here; the full operations are read by GetServerDescript.
-            iterator4 = navigator.Select(expSerTables);
-            if (iterator4.MoveNext())
+            serTablesIterator = navigator.Select(expSerTables);
+            if (serTablesIterator.MoveNext())
             {
-                navigator2 = iterator4.Current;
+                navigator2 = serTablesIterator.Current;
                 if (navigator2.HasChildren)
                 {
                     GetAllTablesAttributeForForm(navigator2, ref frmProperty, document);
                 }
             }
-            iterator6 = navigator.Select(expTables);
-            if (iterator6.MoveNext())
+            tablesIterator = navigator.Select(expTables);
+            if (tablesIterator.MoveNext())
             {
-                navigator2 = iterator6.Current;
+                navigator2 = tablesIterator.Current;
                 if (navigator2.HasChildren)
                 {
                     GetAllTablesEvents(navigator2, ref frmProperty, document);
                 }
             }
-            iterator8 = navigator.Select(expChildForm);
-            if (iterator8.MoveNext())
+            childFormIterator = navigator.Select(expChildForm);
+            if (childFormIterator.MoveNext())
             {
-                navigator2 = iterator8.Current;
+                navigator2 = childFormIterator.Current;
                 if (navigator2.HasChildren)
                 {
                     GetAllChildForms(navigator2, ref frmProperty, document);
@@ -170,10 +170,10 @@ namespace Daldara.BizPeri.Common.Utility
             }
             // Value on an element is the concatenated text of all its descendants, so any nested
             // markup inside ImportedInfo is flattened to plain text.
-            iterator10 = navigator.Select(expImportedInfomation);
-            if (iterator10.MoveNext())
+            importedInfoIterator = navigator.Select(expImportedInfomation);
+            if (importedInfoIterator.MoveNext())
             {
-                XPathNavigator navigator3 = iterator10.Current.Clone();
+                XPathNavigator navigator3 = importedInfoIterator.Current.Clone();
                 if (navigator3.Name == "ImportedInfo")
                 {
                     frmProperty.ImportedInfo = navigator3.Value;
@@ -181,19 +181,19 @@ namespace Daldara.BizPeri.Common.Utility
             }
             // The whole Client element is passed here. GetChildFormCheck scans its direct children
             // for ChildFormsCheck entries.
-            iterator11 = navigator.Select(expChildFormCheck);
-            if (iterator11.MoveNext())
+            childFormCheckIterator = navigator.Select(expChildFormCheck);
+            if (childFormCheckIterator.MoveNext())
             {
-                navigator2 = iterator11.Current;
+                navigator2 = childFormCheckIterator.Current;
                 if (navigator2.HasChildren)
                 {
                     GetChildFormCheck(navigator2, ref frmProperty, document);
                 }
             }
-            iterator7 = navigator.Select(expFormatString);
-            if (iterator7.MoveNext())
+            formatStringIterator = navigator.Select(expFormatString);
+            if (formatStringIterator.MoveNext())
             {
-                navigator2 = iterator7.Current;
+                navigator2 = formatStringIterator.Current;
                 if (navigator2.HasChildren)
                 {
                     GetAllFormatString(navigator2, ref frmProperty, document);
@@ -210,45 +210,45 @@ namespace Daldara.BizPeri.Common.Utility
         {
             XmlDocument document = new XmlDocument();
             document.PreserveWhitespace = false;
-            string str = "";
+            string filePath = "";
             try
             {
-                str = HttpContext.Current.Server.MapPath("/" + ServerName.VirtualServerName) + @"\Form XML\" + formXmlfile;
+                filePath = HttpContext.Current.Server.MapPath("/" + ServerName.VirtualServerName) + @"\Form XML\" + formXmlfile;
             }
             catch
             {
-                str = formXmlfile;
+                filePath = formXmlfile;
             }
             try
             {
                 // A failed load leaves an empty document, so an empty ServerDescript is returned.
-                document.Load(str);
+                document.Load(filePath);
             }
             catch (Exception exception)
             {
                 exception.Message.ToString();
             }
             XPathNavigator navigator = document.CreateNavigator();
-            XPathNodeIterator iterator = null;
-            XPathNodeIterator iterator2 = null;
+            XPathNodeIterator tablesIterator = null;
+            XPathNodeIterator searchesIterator = null;
             XPathNavigator navigator2 = null;
             ServerDescript serverDes = new ServerDescript();
             // Only the first Server element of the form is read, for both tables and searches.
             string expTables = string.Format("Forms/Form[@Name='{0}']/Server[1]/Tables", formname);
             string expSearches = string.Format("Forms/Form[@Name='{0}']/Server[1]/Search", formname);
-            iterator = navigator.Select(expTables);
-            if (iterator.MoveNext())
+            tablesIterator = navigator.Select(expTables);
+            if (tablesIterator.MoveNext())
             {
-                navigator2 = iterator.Current;
+                navigator2 = tablesIterator.Current;
                 if (navigator2.HasChildren)
                 {
                     GetAllTables(navigator2, ref serverDes, document);
                 }
             }
-            iterator2 = navigator.Select(expSearches);
-            if (iterator2.MoveNext())
+            searchesIterator = navigator.Select(expSearches);
+            if (searchesIterator.MoveNext())
             {
-                navigator2 = iterator2.Current;
+                navigator2 = searchesIterator.Current;
                 if (navigator2.HasChildren)
                 {
                     GetAllSearchInfo(navigator2, ref serverDes, document);
