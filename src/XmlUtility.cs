@@ -477,7 +477,7 @@ namespace Daldara.BizPeri.Common.Utility
                 else
                 {
                     CtrlProperty property = new CtrlProperty();
-                    bool flag9 = false;
+                    bool hasToolBarButton = false;
                     // The element name, for example TextBox or DataGrid, is stored as the control
                     // type. The name attribute becomes the key under which the control is added.
                     property.CtrlType = navCtrl.Name;
@@ -608,7 +608,7 @@ namespace Daldara.BizPeri.Common.Utility
                                                         // This marks the event as button-based, so AddEvent
                                                         // receives the button collection instead of a
                                                         // string.
-                                                        flag9 = true;
+                                                        hasToolBarButton = true;
                                                         string name = "";
                                                         string index = "";
                                                         for (flag5 = navigator5.MoveToFirstAttribute(); flag5; flag5 = navigator5.MoveToNextAttribute())
@@ -672,10 +672,10 @@ namespace Daldara.BizPeri.Common.Utility
                                         // Button-based and plain events go through different
                                         // AddEvent overloads. The flag is reset so the next event
                                         // of this control starts as plain.
-                                        if (flag9)
+                                        if (hasToolBarButton)
                                         {
                                             property.AddEvent(eventName, toolBarButtonEventsProperty);
-                                            flag9 = false;
+                                            hasToolBarButton = false;
                                         }
                                         else
                                         {
@@ -852,7 +852,7 @@ namespace Daldara.BizPeri.Common.Utility
             XPathNavigator navigator7;
             XPathNavigator navigator8;
             TableProperty property;
-            OperationProperty property2;
+            OperationProperty operation;
             ParamsDescript description;
             bool notend = false;
             bool flag2 = false;
@@ -861,8 +861,8 @@ namespace Daldara.BizPeri.Common.Utility
             bool flag5 = false;
             bool flag6 = false;
             bool flag7 = false;
-            string str = "";
-            string str3;
+            string defaultColumnName = "";
+            string typeName;
             int index;
             navigator2 = navTable.Clone();
             for (notend = navigator2.MoveToFirstChild(); notend; notend = navigator2.MoveToNext())
@@ -913,7 +913,7 @@ namespace Daldara.BizPeri.Common.Utility
                     {
                         // A fresh OperationProperty per child keeps settings of one operation from
                         // leaking into the next.
-                        property2 = new OperationProperty();
+                        operation = new OperationProperty();
                         if (navigator4.NodeType == XPathNodeType.Comment)
                         {
                             continue;
@@ -935,19 +935,19 @@ namespace Daldara.BizPeri.Common.Utility
                                         switch (navigator5.Name)
                                         {
                                             case "CmdType":
-                                                property2.CmdType = navigator5.Value;
+                                                operation.CmdType = navigator5.Value;
                                                 break;
 
                                             case "CmdText":
-                                                property2.CmdText = navigator5.Value;
+                                                operation.CmdText = navigator5.Value;
                                                 break;
 
                                             case "ConnectDB":
-                                                property2.ConnectDB = navigator5.Value;
+                                                operation.ConnectDB = navigator5.Value;
                                                 break;
 
                                             case "ErrorMessage":
-                                                property2.ErrorMessage = navigator5.Value;
+                                                operation.ErrorMessage = navigator5.Value;
                                                 break;
                                         }
                                         flag4 = navigator5.MoveToNextAttribute();
@@ -1001,10 +1001,10 @@ namespace Daldara.BizPeri.Common.Utility
                                                                 // TableName "Orders" and TableField "OrderId".
                                                                 // "a.b.c" gives "a" and "b.c".
                                                                 case "type":
-                                                                    str3 = navigator8.Value;
-                                                                    index = str3.IndexOf(".");
-                                                                    description.Type.TableName = str3.Substring(0, index);
-                                                                    description.Type.TableField = str3.Substring(index + 1);
+                                                                    typeName = navigator8.Value;
+                                                                    index = typeName.IndexOf(".");
+                                                                    description.Type.TableName = typeName.Substring(0, index);
+                                                                    description.Type.TableField = typeName.Substring(index + 1);
                                                                     break;
 
                                                                 case "sourceColumn":
@@ -1015,7 +1015,7 @@ namespace Daldara.BizPeri.Common.Utility
                                                         }
                                                     }
                                                 }
-                                                property2.AddParams(description);
+                                                operation.AddParams(description);
                                             }
                                         }
                                         else if ((navigator6.Name == "DefaultColumns") && navigator6.HasChildren)
@@ -1044,7 +1044,7 @@ namespace Daldara.BizPeri.Common.Utility
                                                                 // The name is kept across entries. An entry without
                                                                 // a name attribute adds the previous entry's name
                                                                 // again, or "" for the first.
-                                                                str = navigator8.Value;
+                                                                defaultColumnName = navigator8.Value;
                                                             }
                                                             flag7 = navigator8.MoveToNextAttribute();
                                                         }
@@ -1052,7 +1052,7 @@ namespace Daldara.BizPeri.Common.Utility
                                                 }
                                                 // Default values are added in document order, one
                                                 // per non-comment child of DefaultColumns.
-                                                property2.AddDefaultValue(str);
+                                                operation.AddDefaultValue(defaultColumnName);
                                             }
                                         }
                                     }
@@ -1062,7 +1062,7 @@ namespace Daldara.BizPeri.Common.Utility
                         // The operation is stored under its element name. This runs for any
                         // non-comment child, even one without attributes, which is then added with
                         // default settings.
-                        property.AddOperation(navigator4.Name, property2);
+                        property.AddOperation(navigator4.Name, operation);
                     }
                 }
                 // Tables are keyed by their name attribute. A table with no name is added under a
@@ -1092,7 +1092,7 @@ namespace Daldara.BizPeri.Common.Utility
             bool flag3 = false;
             bool flag4 = false;
             bool flag5 = false;
-            string str3;
+            string typeName;
             int index;
             navigator2 = navSearch.Clone();
             for (notend = navigator2.MoveToFirstChild(); notend; notend = navigator2.MoveToNext())
@@ -1177,10 +1177,10 @@ namespace Daldara.BizPeri.Common.Utility
                                                 // This uses the same "Table.Field" split as table
                                                 // parameters, at the first dot.
                                                 case "type":
-                                                    str3 = navigator6.Value;
-                                                    index = str3.IndexOf(".");
-                                                    description.Type.TableName = str3.Substring(0, index);
-                                                    description.Type.TableField = str3.Substring(index + 1);
+                                                    typeName = navigator6.Value;
+                                                    index = typeName.IndexOf(".");
+                                                    description.Type.TableName = typeName.Substring(0, index);
+                                                    description.Type.TableField = typeName.Substring(index + 1);
                                                     break;
 
                                                 // Search parameters carry an Index, where table
@@ -1248,8 +1248,8 @@ namespace Daldara.BizPeri.Common.Utility
             XPathNavigator navigator6;
             XPathNavigator navigator7;
             XPathNavigator navigator8;
-            ColumnProperty property2;
-            TableEventsProperty property3;
+            ColumnProperty columns;
+            TableEventsProperty tableEvents;
             bool notend = false;
             bool flag2 = false;
             bool flag3 = false;
@@ -1268,7 +1268,7 @@ namespace Daldara.BizPeri.Common.Utility
             navigator2 = navTable.Clone();
             for (notend = navigator2.MoveToFirstChild(); notend; notend = navigator2.MoveToNext())
             {
-                property3 = new TableEventsProperty();
+                tableEvents = new TableEventsProperty();
                 name = "";
                 if (navigator2.HasAttributes)
                 {
@@ -1309,7 +1309,7 @@ namespace Daldara.BizPeri.Common.Utility
                                     continue;
                                 }
                                 eventName = navigator5.Name;
-                                property2 = new ColumnProperty();
+                                columns = new ColumnProperty();
                                 navigator6 = navigator5.Clone();
                                 for (flag5 = navigator6.MoveToFirstChild(); flag5; flag5 = navigator6.MoveToNext())
                                 {
@@ -1349,7 +1349,7 @@ namespace Daldara.BizPeri.Common.Utility
                                             // column message is added and the buffer cleared.
                                             if (!flag6 && !hasValue)
                                             {
-                                                property2.AddColumnValue(columnName, exceptionMessageValue);
+                                                columns.AddColumnValue(columnName, exceptionMessageValue);
                                                 exceptionMessageValue = "";
                                             }
                                             // A Lable placed directly in the event, rather than
@@ -1380,7 +1380,7 @@ namespace Daldara.BizPeri.Common.Utility
                                     // A plain message is stored as a string under the event name.
                                     if (hasValue)
                                     {
-                                        property3.AddEvents(eventName, exceptionMessageValue);
+                                        tableEvents.AddEvents(eventName, exceptionMessageValue);
                                         exceptionMessageValue = "";
                                     }
                                 }
@@ -1389,7 +1389,7 @@ namespace Daldara.BizPeri.Common.Utility
                                 // mixes columns and text, since hasValue can flip during the loop.
                                 if (!hasValue)
                                 {
-                                    property3.AddEvents(eventName, property2);
+                                    tableEvents.AddEvents(eventName, columns);
                                 }
                             }
                         }
@@ -1400,7 +1400,7 @@ namespace Daldara.BizPeri.Common.Utility
                 {
                     continue;
                 }
-                frmProperty.AddTableEvents(name, property3);
+                frmProperty.AddTableEvents(name, tableEvents);
             }
             return true;
         }
@@ -1526,56 +1526,56 @@ namespace Daldara.BizPeri.Common.Utility
                                 // Each column is read from a clone, so reading its attributes does
                                 // not move the iteration position.
                                 n = navigator.Clone();
-                                ColumnInfo info2 = new ColumnInfo();
+                                ColumnInfo gridColumnInfo = new ColumnInfo();
                                 for (columnHasAttr = n.MoveToFirstAttribute(); columnHasAttr; columnHasAttr = n.MoveToNextAttribute())
                                 {
                                     switch (n.Name)
                                     {
                                         case "Index":
-                                            info2.Index = n.Value;
+                                            gridColumnInfo.Index = n.Value;
                                             break;
 
                                         case "HeaderText":
-                                            info2.HeaderText = n.Value;
+                                            gridColumnInfo.HeaderText = n.Value;
                                             break;
 
                                         case "ReadOnly":
-                                            info2.ReadOnly = n.Value;
+                                            gridColumnInfo.ReadOnly = n.Value;
                                             break;
 
                                         case "MappingName":
-                                            info2.MappingName = n.Value;
+                                            gridColumnInfo.MappingName = n.Value;
                                             break;
 
                                         case "Width":
-                                            info2.Width = n.Value;
+                                            gridColumnInfo.Width = n.Value;
                                             break;
 
                                         case "ColumnType":
-                                            info2.ColumnType = n.Value;
+                                            gridColumnInfo.ColumnType = n.Value;
                                             break;
 
                                         case "ReturnPath":
-                                            info2.ReturnPath = n.Value;
+                                            gridColumnInfo.ReturnPath = n.Value;
                                             break;
 
                                         case "ReturnMappingName":
-                                            info2.ReturnMappingName = n.Value;
+                                            gridColumnInfo.ReturnMappingName = n.Value;
                                             break;
 
                                         case "Format":
-                                            info2.Format = n.Value;
+                                            gridColumnInfo.Format = n.Value;
                                             break;
                                     }
                                 }
-                                list.AddColumnInof(info2);
+                                list.AddColumnInof(gridColumnInfo);
                                 hasChild = navigator.MoveToNext();
                             }
                             form.AddDataGridList(list);
                         }
                         else if (navigator.Name == "ReturnFieldMapping")
                         {
-                            ChildFormMpList list2 = new ChildFormMpList();
+                            ChildFormMpList mpList = new ChildFormMpList();
                             // Every child of ReturnFieldMapping is one mapping entry with index,
                             // mapping name and return path.
                             hasChild = navigator.MoveToFirstChild();
@@ -1604,48 +1604,48 @@ namespace Daldara.BizPeri.Common.Utility
                                             break;
                                     }
                                 }
-                                list2.AddMpListInfo(info);
+                                mpList.AddMpListInfo(info);
                                 hasChild = navigator.MoveToNext();
                             }
-                            form.AddReturnFieldMp(list2);
+                            form.AddReturnFieldMp(mpList);
                         }
                         else
                         {
                             // Loose columns support fewer attributes than DataGridIndex columns:
                             // ReadOnly, ReturnPath and Format are not read here.
                             columnDescriptionLoaded = true;
-                            ColumnInfo info3 = new ColumnInfo();
+                            ColumnInfo looseColumnInfo = new ColumnInfo();
                             n = navigator.Clone();
                             for (columnHasAttr = n.MoveToFirstAttribute(); columnHasAttr; columnHasAttr = n.MoveToNextAttribute())
                             {
                                 switch (n.Name)
                                 {
                                     case "Index":
-                                        info3.Index = n.Value;
+                                        looseColumnInfo.Index = n.Value;
                                         break;
 
                                     case "HeaderText":
-                                        info3.HeaderText = n.Value;
+                                        looseColumnInfo.HeaderText = n.Value;
                                         break;
 
                                     case "MappingName":
-                                        info3.MappingName = n.Value;
+                                        looseColumnInfo.MappingName = n.Value;
                                         break;
 
                                     case "Width":
-                                        info3.Width = n.Value;
+                                        looseColumnInfo.Width = n.Value;
                                         break;
 
                                     case "ColumnType":
-                                        info3.ColumnType = n.Value;
+                                        looseColumnInfo.ColumnType = n.Value;
                                         break;
 
                                     case "ReturnMappingName":
-                                        info3.ReturnMappingName = n.Value;
+                                        looseColumnInfo.ReturnMappingName = n.Value;
                                         break;
                                 }
                             }
-                            column.AddColumnInof(info3);
+                            column.AddColumnInof(looseColumnInfo);
                         }
                     }
                     flag2 = navigator4.MoveToNext();
